@@ -1,0 +1,311 @@
+using System;
+using System.Text;
+
+namespace WELROLOR.MES.BLL.SMS
+{
+    /// <summary>
+    ///     0013SCTL:生产投料
+    /// </summary>
+    public class MaterialIssueSms : SMS
+    {
+        private string _YWLX = "生产投料";
+        private string _Des = "";
+        private string _PinMing = "";
+        private string _KH = "";
+        private string _YWY = "";
+        private string _Result = "";
+        private string _Remark = "";
+
+        /// <summary>
+        /// PointCode is "0013". Unlike 0011 and 0014, this event has no SerialNumber in any format.
+        /// </summary>
+        public MaterialIssueSms()
+        {
+            this.PointCode = "0013";
+        }
+
+        public MaterialIssueSms(string smsContent) : base(smsContent)
+        {
+            this.PointCode = "0013";
+        }
+
+        /// <summary>
+        ///     业务类型
+        /// </summary>
+        public override string BusinessType
+        {
+            get { return _YWLX; }
+            set { _YWLX = value; }
+        }
+
+        /// <summary>
+        ///     描述
+        /// </summary>
+        public override string Description
+        {
+            get { return _Des; }
+            set { _Des = value; }
+        }
+
+        /// <summary>
+        ///     品名
+        /// </summary>
+        public string PinMing
+        {
+            get { return _PinMing; }
+            set { _PinMing = value; }
+        }
+
+        /// <summary>
+        ///     客户
+        /// </summary>
+        public string Customer
+        {
+            get { return _KH; }
+            set { _KH = value; }
+        }
+
+        /// <summary>
+        ///     业务员
+        /// </summary>
+        public string Salesperson
+        {
+            get { return _YWY; }
+            set { _YWY = value; }
+        }
+
+        /// <summary>
+        ///     执行结果
+        /// </summary>
+        public string Result
+        {
+            get { return _Result; }
+            set { _Result = value; }
+        }
+
+        /// <summary>
+        ///     备注
+        /// </summary>
+        public string Remark
+        {
+            get { return _Remark; }
+            set { _Remark = value; }
+        }
+
+        protected override bool Validation()
+        {
+            if (string.IsNullOrEmpty(this.EditionNumber))
+                throw new Exception("版号(MaterialIssueSms.EditionNumber)不能为空");
+
+            if (string.IsNullOrEmpty(_PinMing))
+                throw new Exception("品名(MaterialIssueSms.PinMing)不能为空");
+
+            if (string.IsNullOrEmpty(_KH))
+                throw new Exception("客户(MaterialIssueSms.Customer)不能为空");
+
+            if (string.IsNullOrEmpty(_YWY))
+                throw new Exception("业务员(MaterialIssueSms.Salesperson)不能为空");
+
+            if (string.IsNullOrEmpty(_Des))
+                throw new Exception("描述(MaterialIssueSms.Description)不能为空");
+
+            if (string.IsNullOrEmpty(_YWLX))
+                throw new Exception("业务类型(MaterialIssueSms.BusinessType)不能为空");
+
+            if (string.IsNullOrEmpty(_Result))
+                throw new Exception("状态(MaterialIssueSms.Result)不能为空");
+
+            return true;
+        }
+
+        /// <summary>
+        /// 转换格式
+        /// </summary>
+        /// <returns></returns>
+        protected override string ToSmsString()
+        {
+            if (!this.Validation())
+                return "";
+
+            // Layout is PinMing[EditionNumber](Customer;Salesperson)：Des;Type;Result;Remark, with
+            // no serial part inside the brackets.
+            return string.Format("{0}[{1}]({2};{3})：{4};{5};{6};{7}"
+                , this._PinMing
+                , this.EditionNumber
+                , this._KH
+                , this._YWY
+                , this._Des
+                , this._YWLX
+                , this._Result
+                , this._Remark);
+        }
+        /// <summary>
+        /// 转换为阿里云短信格式
+        /// </summary>
+        /// <returns></returns>
+        public override string ToALiYunSMSString()
+        {
+            // Returns an empty string without validating. This event has no cloud-SMS template
+            // data.
+            return "";
+        }
+        /// <summary>
+        /// 转换为微信通知格式
+        /// </summary>
+        /// <returns></returns>
+        public override string ToWXString()
+        {
+            if (!this.Validation())
+                return "";
+
+            string wxStr = "{0}";
+            wxStr += @"\n业务类型：{1}";
+            wxStr += @"\n客    户：{2}";
+            wxStr += @"\n业 务 员：{3}";
+            wxStr += @"\n货    品：{4}[{5}]";
+            wxStr += @"\n状    态：{6}";
+            wxStr = string.Format(wxStr
+                , this._Des
+                , this._YWLX
+                , this._KH
+                , this._YWY
+                , this._PinMing
+                , this.EditionNumber
+                , this._Result);
+
+            if (!string.IsNullOrEmpty(this._Remark))
+                wxStr += @"\n" + this._Remark;
+
+            return wxStr;
+        }
+        /// <summary>
+        /// 转换为邮件通知格式
+        /// </summary>
+        /// <returns></returns>
+        public override string ToEmailString()
+        {
+            if (!this.Validation())
+                return "";
+
+            string wxStr = "{0}";
+            wxStr += "\r\n业务类型：{1}";
+            wxStr += "\r\n客    户：{2}";
+            wxStr += "\r\n业 务 员：{3}";
+            wxStr += "\r\n货    品：{4}[{5}]";
+            wxStr += "\r\n状    态：{6}";
+            wxStr = string.Format(wxStr
+                , this._Des
+                , this._YWLX
+                , this._KH
+                , this._YWY
+                , this._PinMing
+                , this.EditionNumber
+                , this._Result);
+
+            if (!string.IsNullOrEmpty(this._Remark))
+                wxStr += "\r\n" + this._Remark;
+
+            return wxStr;
+        }
+        /// <summary>
+        /// 解析消息
+        /// </summary>
+        /// <param name="smsContent"></param>
+        public override void ResolveContent(string smsContent)
+        {
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            // The header keeps its closing ")". Example: "A[B1](K;Y):D;T;R" gives the header
+            // "A[B1](K;Y)" and the body "D;T;R".
+            string temp = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
+            content = content.Substring(content.IndexOf("):") + 2);
+
+            string tmpInfo = temp.Substring(temp.IndexOf("](") + 2);       //客户;业务员
+            temp = temp.Substring(0, temp.IndexOf("](") + 1);
+            // LastIndexOf lets the product name contain "[". From "A[B1]" the name is "A" and the
+            // edition is "B1]", with the "]" removed next.
+            this._PinMing = temp.Substring(0, temp.LastIndexOf("[")).Trim();      //品名
+            this.EditionNumber = temp.Substring(temp.LastIndexOf("[") + 1).Trim();         //版号
+            // The edition is kept whole, commas included. SerialNumber is not parsed for this
+            // event.
+            this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
+
+            tmpInfo = tmpInfo.Substring(0, tmpInfo.Length - 1);
+            this._KH = tmpInfo.Split(';')[0].Trim();
+            // Throws IndexOutOfRangeException if the customer part has no ';'.
+            this._YWY = tmpInfo.Split(';')[1].Trim();
+            this._Des = content.Split(';')[0].Trim();
+
+            content = content.Substring(content.IndexOf(";") + 1);
+            this._YWLX = content.Split(';')[0].Trim();
+
+            content = content.Substring(content.IndexOf(";") + 1);
+            this._Result = content.Split(';')[0].Trim();
+
+            // Moves onto the ';' before the remark. Substring(1) skips that ';', and the rest
+            // becomes Remark. If there is no remark, the previous value is kept.
+            if (content.Contains(";"))
+                content = content.Substring(content.IndexOf(";")).Trim();
+            if (content.Length > 1)
+                _Remark = content.Substring(1).Trim();
+        }
+
+        /// <summary>
+        /// 生成微信模板消息Json
+        /// </summary>
+        /// <returns></returns>              
+        /// <param name="touser">用户微信id</param>
+        /// <param name="templateid">模板id</param>
+        public override string ToWXTemplateJson(string touser, string templateid)
+        {
+            if (!this.Validation())
+                return "";
+
+            StringBuilder sb = new StringBuilder();
+
+            sb.Append("{");
+            sb.Append("\"touser\":\"" + touser + "\",");
+            sb.Append("\"template_id\":\"" + templateid + "\",");
+            sb.Append("\"url\":\"\",");
+            sb.Append("\"topcolor\":\"#FF0000\",");
+            sb.Append("\"data\":{");
+            sb.Append("\"first\":{");
+            sb.Append("\"value\":\"" + this._Des + "\",");
+            sb.Append("\"color\":\"#173177\"");
+            sb.Append("},");
+            sb.Append("\"keyword1\":{");
+            sb.Append("\"value\":\"" + this._YWLX + "\",");
+            sb.Append("\"color\":\"#173177\"");
+            sb.Append("},");
+            sb.Append("\"keyword2\":{");
+            sb.Append("\"value\":\"" + this._KH + "\",");
+            sb.Append("\"color\":\"#173177\"");
+            sb.Append("},");
+            sb.Append("\"keyword3\":{");
+            sb.Append("\"value\":\"" + this._YWY + "\",");
+            sb.Append("\"color\":\"#173177\"");
+            sb.Append("},");
+            sb.Append("\"keyword4\":{");
+            // keyword4 shows PinMing[EditionNumber] only, with no serial number.
+            sb.Append("\"value\":\"" + string.Format("{0}[{1}]", this._PinMing, this.EditionNumber) + "\",");
+            sb.Append("\"color\":\"#173177\"");
+            sb.Append("},");
+            sb.Append("\"keyword5\":{");
+            sb.Append("\"value\":\"" + this._Result + "\",");
+            sb.Append("\"color\":\"#173177\"");
+            sb.Append("}");
+            // Uses != "" rather than IsNullOrEmpty, so a null remark would throw on Replace.
+            if (this._Remark != "")
+            {
+                sb.Append(",\"remark\":{");
+                // CRLF becomes the JSON escape "\n". Other characters are inserted without
+                // escaping.
+                sb.Append("\"value\":\"" + this._Remark.Replace("\r\n", "\\n") + "\",");
+                sb.Append("\"color\":\"#173177\"");
+                sb.Append("}");
+            }
+            sb.Append("}");
+            sb.Append("}");
+            return sb.ToString();
+        }
+    }
+}
