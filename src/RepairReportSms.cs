@@ -155,8 +155,8 @@ namespace WELROLOR.MES.BLL.SMS
         }
 
         /// <summary>
-        /// Reads the five ";" segments in ToSmsString order. Only the order-number segment has its
-        /// "label:" prefix removed; the time segment is kept whole.
+        /// Reads the five ";" segments in ToSmsString order. The order-number and time segments
+        /// have their "label:" prefix removed.
         /// </summary>
         public override void ResolveContent(string smsContent)
         {
@@ -168,7 +168,7 @@ namespace WELROLOR.MES.BLL.SMS
             // beforehand, so either width works.
             this._cCode = smsContent0.Split(';')[2].Substring(smsContent0.Split(';')[2].IndexOf(':') + 1);
             this._Remark = smsContent0.Split(';')[3];
-            this._CreateDate = smsContent0.Split(';')[4];
+            this._CreateDate = smsContent0.Split(';')[4].Substring(smsContent0.Split(';')[4].IndexOf(':') + 1);
         }
 
         public override string ToWXTemplateJson(string touser, string templateid)

@@ -845,7 +845,7 @@ namespace WELROLOR.MES.BLL.SMS
             // The business type is the text before the first ";" that follows the description.
             this._YWLX = NormalContent.Split(';')[0];
             NormalContent = NormalContent.Substring(NormalContent.IndexOf(":")+1);
-            this._Creator = NormalContent.Split(';')[0];
+            this._Creator = NormalContent.Split(';')[0].Trim('[', ']');
             NormalContent = NormalContent.Substring(NormalContent.IndexOf(";")+1);
             this._CreateDate = NormalContent.Split(';')[0];
             // Skips the ";" and the "(" that opens the remark in the layout written by

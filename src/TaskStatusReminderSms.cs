@@ -236,7 +236,7 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("},");
             sb.Append("\"remark\":{");
             // The remark block is always written because Validation requires the remark.
-            sb.Append("\"value\":\"" + this._Remark.Replace("\r\n", "\\n").Trim() + "\",");
+            sb.Append("\"value\":\"" + this._Remark.TrimStart('\r', '\n').Replace("\r\n", "\\n").Trim() + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             sb.Append("}");
