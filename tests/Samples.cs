@@ -39,14 +39,7 @@ namespace WELROLOR.MES.BLL.SMS.Tests
         /// </summary>
         public static SMS Parse(string type, string text)
         {
-            try
-            {
-                return (SMS)Activator.CreateInstance(typeof(SMS).Assembly.GetType("WELROLOR.MES.BLL.SMS." + type), text);
-            }
-            catch (System.Reflection.TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
+            return (SMS)Activator.CreateInstance(typeof(SMS).Assembly.GetType("WELROLOR.MES.BLL.SMS." + type), text);
         }
 
         /// <summary>
