@@ -124,7 +124,7 @@ namespace WELROLOR.MES.BLL.SMS
             // SerialNumber is not checked, so an empty serial yields "XH":"".
             if (!Validation())
                 return "";
-            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", EditionNumber, SerialNumber, _KH, _PinMing);
+            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", ToJsonValue(EditionNumber), ToJsonValue(SerialNumber), ToJsonValue(_KH), ToJsonValue(_PinMing));
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace WELROLOR.MES.BLL.SMS
             msg += "\\n状    态：{6}";
 
             msg = string.Format(msg, _Des, _YWLX, _KH, _YWY, _PinMing, EditionNumber, _Result, SerialNumber);
-            if (!string.IsNullOrEmpty(_Remark)) msg += "\\n" + _Remark;
+            if (!string.IsNullOrEmpty(_Remark)) msg += "\\n" + _Remark.Replace("\r\n", "\\n");
 
             return msg;
         }
@@ -179,7 +179,7 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
 
@@ -189,9 +189,8 @@ namespace WELROLOR.MES.BLL.SMS
             _PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();
             EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();
             EditionNumber = EditionNumber.Substring(0, EditionNumber.Length - 1);
-            // If the text has no comma, the serial number equals the edition, because IndexOf
-            // returns -1.
-            SerialNumber = EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim();
+            // If the text has no comma, the serial number is empty.
+            SerialNumber = EditionNumber.Contains(",") ? EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim() : "";
 
             // An edition containing a comma would be cut at that comma, because the first comma
             // separates edition from serial.
@@ -212,7 +211,7 @@ namespace WELROLOR.MES.BLL.SMS
 
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 this._Remark = content.Substring(1).Trim();
         }
 
@@ -229,32 +228,32 @@ namespace WELROLOR.MES.BLL.SMS
             fragmentJson.Append("\"topcolor\":\"#FF0000\",");
             fragmentJson.Append("\"data\":{");
             fragmentJson.Append("\"first\":{");
-            fragmentJson.Append("\"value\":\"" + _Des + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword1\":{");
-            fragmentJson.Append("\"value\":\"" + _YWLX + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword2\":{");
-            fragmentJson.Append("\"value\":\"" + _KH + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword3\":{");
-            fragmentJson.Append("\"value\":\"" + _YWY + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword4\":{");
-            fragmentJson.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", _PinMing, EditionNumber, SerialNumber) + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", _PinMing, EditionNumber, SerialNumber)) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword5\":{");
-            fragmentJson.Append("\"value\":\"" + _Result + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             // The remark node is always written, even when the remark is empty.
             fragmentJson.Append("\"remark\":{");
-            fragmentJson.Append("\"value\":\"" + _Remark.Replace("\r\n", "\\n") + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("}");
             fragmentJson.Append("}");

@@ -154,12 +154,12 @@ namespace WELROLOR.MES.BLL.SMS
             if (!this.Validation())
                 return "";
 
-            // Template variables are BH, XH, KH and PM. Values are not JSON-escaped.
+            // Template variables are BH, XH, KH and PM. Values are JSON-escaped.
             return string.Format(@"{{""BH"":""{0}"",""XH"":""{1}"",""KH"":""{2}"",""PM"":""{3}""}}"
-                , this.EditionNumber
-                , this.SerialNumber
-                , this._KH
-                , this._PinMing);
+                , ToJsonValue(this.EditionNumber)
+                , ToJsonValue(this.SerialNumber)
+                , ToJsonValue(this._KH)
+                , ToJsonValue(this._PinMing));
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace WELROLOR.MES.BLL.SMS
                 , this.SerialNumber);
 
             if (!string.IsNullOrEmpty(this._Remark))
-                wxStr += @"\n" + this._Remark;
+                wxStr += @"\n" + this._Remark.Replace("\r\n", @"\n");
 
             return wxStr;
         }
@@ -230,7 +230,7 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             // The header keeps its closing ")". Example: "A[B1,7](K;Y):D;T;R;M" gives the header
             // "A[B1,7](K;Y)".
             string temp = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
@@ -243,9 +243,8 @@ namespace WELROLOR.MES.BLL.SMS
             this._PinMing = temp.Substring(0, temp.LastIndexOf("[")).Trim();      //品名
             this.EditionNumber = temp.Substring(temp.LastIndexOf("[") + 1).Trim();         //版号
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
-            // If there is no comma, SerialNumber gets the whole edition string, because IndexOf
-            // gives -1.
-            this.SerialNumber = this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim();         //序号
+            // If there is no comma, SerialNumber is empty.
+            this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";         //序号
             this.EditionNumber = this.EditionNumber.Split(',')[0];
 
             tmpInfo = tmpInfo.Substring(0, tmpInfo.Length - 1);
@@ -264,7 +263,7 @@ namespace WELROLOR.MES.BLL.SMS
             // becomes Remark.
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 _Remark = content.Substring(1).Trim();
         }
 
@@ -288,36 +287,35 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + this._Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + this._YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + this._KH + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._KH) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword3\":{");
-            sb.Append("\"value\":\"" + this._YWY + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWY) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword4\":{");
-            sb.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", this._PinMing, this.EditionNumber, this.SerialNumber) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", this._PinMing, this.EditionNumber, this.SerialNumber)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword5\":{");
-            sb.Append("\"value\":\"" + this._Result + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Result) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             // Uses != "" rather than IsNullOrEmpty, so a null remark would throw on Replace.
             if (this._Remark != "")
             {
                 sb.Append(",\"remark\":{");
-                // CRLF becomes the JSON escape "\n". Other characters are inserted without
-                // escaping.
-                sb.Append("\"value\":\"" + this._Remark.Replace("\r\n", "\\n") + "\",");
+                // CRLF becomes the JSON escape "\n". Other characters are JSON-escaped too.
+                sb.Append("\"value\":\"" + ToJsonValue(this._Remark.Replace("\r\n", "\n")) + "\",");
                 sb.Append("\"color\":\"#173177\"");
                 sb.Append("}");
             }

@@ -172,7 +172,7 @@ namespace WELROLOR.MES.BLL.SMS
             // The remark line is added only when a remark is present, so the message has no
             // trailing blank line.
             if (!String.IsNullOrEmpty(_Remark))
-                msg += "\\n" + _Remark;
+                msg += "\\n" + _Remark.Replace("\r\n", "\\n");
             return msg;
         }
 
@@ -200,7 +200,7 @@ namespace WELROLOR.MES.BLL.SMS
         {
             // Full-width semicolons and colons are normalised first, so messages typed with either
             // width parse the same way.
-            string smsContent0 = smsContent.Replace("；", ";").Replace("：", ":");
+            string smsContent0 = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):");
             smsContent0 = smsContent0.Trim();
             // The header ends at the first "):" rather than at the first colon, so a colon inside
             // the description does not split the header.
@@ -212,9 +212,8 @@ namespace WELROLOR.MES.BLL.SMS
             this.EditionNumber = s1.Substring(s1.LastIndexOf("[") + 1).Trim();
             // Removes the closing "]" that was kept when the header was cut just after "](".
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
-            // The serial is whatever follows the first comma. With no comma, IndexOf returns -1,
-            // so the serial becomes the whole edition text.
-            this.SerialNumber = this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim();
+            // The serial is whatever follows the first comma. With no comma, the serial is empty.
+            this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";
             this.EditionNumber = this.EditionNumber.Split(',')[0];
             // Drops the closing ")" before splitting customer from sales rep on ";".
             s2 = s2.Substring(0, s2.Length - 1);
@@ -229,14 +228,13 @@ namespace WELROLOR.MES.BLL.SMS
             // the remark is taken.
             if (smsContent0.Contains(";"))
                 smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";")).Trim();
-            if (smsContent0.Length > 1)
+            if (smsContent0.StartsWith(";") && smsContent0.Length > 1)
                 _Remark = smsContent0.Substring(1).Trim();
         }
 
         /// <summary>
         /// Fixed template layout: first is the description, keyword1 to keyword5 are business type,
-        /// customer, sales rep, product[edition,serial] and result. Field values are inserted
-        /// without escaping.
+        /// customer, sales rep, product[edition,serial] and result. Field values are JSON-escaped.
         /// </summary>
         public override string ToWXTemplateJson(string touser, string templateid)
         {
@@ -250,27 +248,27 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + _Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + _YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + _KH + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword3\":{");
-            sb.Append("\"value\":\"" + _YWY + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword4\":{");
-            sb.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", _PinMing, this.EditionNumber, this.SerialNumber) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", _PinMing, this.EditionNumber, this.SerialNumber)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword5\":{");
-            sb.Append("\"value\":\"" + _Result + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             // The remark block is written only for a non-empty remark. Its leading comma keeps the
@@ -280,7 +278,7 @@ namespace WELROLOR.MES.BLL.SMS
                 sb.Append(",\"remark\":{");
                 // CRLF becomes the two-character "\n" escape, so the remark stays on one JSON
                 // line.
-                sb.Append("\"value\":\"" + _Remark.Replace("\r\n", "\\n") + "\",");
+                sb.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                 sb.Append("\"color\":\"#173177\"");
                 sb.Append("}");
             }

@@ -127,7 +127,7 @@ namespace WELROLOR.MES.BLL.SMS
                 return "";
             // Doubled braces are literal braces for string.Format. Example:
             // {"BH":"B1","XH":"S2","KH":"C","PM":"P"}.
-            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", EditionNumber, SerialNumber, _KH, _PinMing);
+            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", ToJsonValue(EditionNumber), ToJsonValue(SerialNumber), ToJsonValue(_KH), ToJsonValue(_PinMing));
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace WELROLOR.MES.BLL.SMS
             msg += "\\n状    态：{6}";
 
             msg = string.Format(msg, _Des, _YWLX, _KH, _YWY, _PinMing, EditionNumber, _Result,SerialNumber);
-            if (!string.IsNullOrEmpty(_Remark)) msg += "\\n" + _Remark;
+            if (!string.IsNullOrEmpty(_Remark)) msg += "\\n" + _Remark.Replace("\r\n", "\\n");
 
             return msg;
         }
@@ -182,7 +182,7 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
 
@@ -192,9 +192,9 @@ namespace WELROLOR.MES.BLL.SMS
             _PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();
             EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();
             EditionNumber = EditionNumber.Substring(0, EditionNumber.Length - 1);
-            // Without a comma, IndexOf gives -1 and SerialNumber becomes the whole edition text.
-            // The Split on the next line then leaves the edition unchanged.
-            SerialNumber = EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim();
+            // Without a comma, SerialNumber is empty. The Split on the next line then leaves the
+            // edition unchanged.
+            SerialNumber = EditionNumber.Contains(",") ? EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim() : "";
             EditionNumber = EditionNumber.Split(',')[0];
 
             BHKHYWY = BHKHYWY.Substring(0, BHKHYWY.Length - 1);
@@ -208,11 +208,11 @@ namespace WELROLOR.MES.BLL.SMS
             content = content.Substring(content.IndexOf(";") + 1);
             this._Result = content.Split(';')[0].Trim();
 
-            // The remark is everything after the third ';'. Any text remaining after the Result
-            // split is carried into the remark.
+            // The remark is everything after the third ';'. Without that ';' the remark is left
+            // as it is.
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 this._Remark = content.Substring(1).Trim();
         }
 
@@ -229,33 +229,33 @@ namespace WELROLOR.MES.BLL.SMS
             fragmentJson.Append("\"topcolor\":\"#FF0000\",");
             fragmentJson.Append("\"data\":{");
             fragmentJson.Append("\"first\":{");
-            fragmentJson.Append("\"value\":\"" + _Des + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword1\":{");
-            fragmentJson.Append("\"value\":\"" + _YWLX + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword2\":{");
-            fragmentJson.Append("\"value\":\"" + _KH + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword3\":{");
-            fragmentJson.Append("\"value\":\"" + _YWY + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword4\":{");
-            fragmentJson.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", _PinMing, EditionNumber,SerialNumber) + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", _PinMing, EditionNumber,SerialNumber)) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword5\":{");
-            fragmentJson.Append("\"value\":\"" + _Result + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             // Unlike the process notice, the remark node is always written here, even when the
             // remark is empty.
             fragmentJson.Append("\"remark\":{");
-            fragmentJson.Append("\"value\":\"" + _Remark.Replace("\r\n","\\n") + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n","\n")) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("}");
             fragmentJson.Append("}");

@@ -174,7 +174,7 @@ namespace WELROLOR.MES.BLL.SMS
                 , this._Result);
 
             if (!string.IsNullOrEmpty(this._Remark))
-                wxStr += @"\n" + this._Remark;
+                wxStr += @"\n" + this._Remark.Replace("\r\n", @"\n");
 
             return wxStr;
         }
@@ -213,7 +213,7 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             // The header keeps its closing ")". Example: "A[B1](K;Y):D;T;R" gives the header
             // "A[B1](K;Y)" and the body "D;T;R".
             string temp = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
@@ -245,7 +245,7 @@ namespace WELROLOR.MES.BLL.SMS
             // becomes Remark. If there is no remark, the previous value is kept.
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 _Remark = content.Substring(1).Trim();
         }
 
@@ -269,37 +269,36 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + this._Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + this._YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + this._KH + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._KH) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword3\":{");
-            sb.Append("\"value\":\"" + this._YWY + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWY) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword4\":{");
             // keyword4 shows PinMing[EditionNumber] only, with no serial number.
-            sb.Append("\"value\":\"" + string.Format("{0}[{1}]", this._PinMing, this.EditionNumber) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1}]", this._PinMing, this.EditionNumber)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword5\":{");
-            sb.Append("\"value\":\"" + this._Result + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Result) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             // Uses != "" rather than IsNullOrEmpty, so a null remark would throw on Replace.
             if (this._Remark != "")
             {
                 sb.Append(",\"remark\":{");
-                // CRLF becomes the JSON escape "\n". Other characters are inserted without
-                // escaping.
-                sb.Append("\"value\":\"" + this._Remark.Replace("\r\n", "\\n") + "\",");
+                // CRLF becomes the JSON escape "\n". Other characters are JSON-escaped too.
+                sb.Append("\"value\":\"" + ToJsonValue(this._Remark.Replace("\r\n", "\n")) + "\",");
                 sb.Append("\"color\":\"#173177\"");
                 sb.Append("}");
             }

@@ -190,7 +190,7 @@ namespace WELROLOR.MES.BLL.SMS
         {
             // Full-width ；and ： are normalised first so that text typed on a Chinese keyboard
             // splits the same way. The first "):" marks the end of the header.
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
              
@@ -224,13 +224,12 @@ namespace WELROLOR.MES.BLL.SMS
             // ';' leaves the remark unchanged.
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 this._Remark = content.Substring(1).Trim();
         }
 
         /// <summary>
-        /// Values are concatenated without JSON escaping, so a quote or backslash in any field
-        /// produces invalid JSON.
+        /// Values are JSON-escaped, so a quote or backslash in any field keeps the JSON valid.
         /// </summary>
         public override string ToWXTemplateJson(string touser, string templateid)
         {
@@ -245,27 +244,27 @@ namespace WELROLOR.MES.BLL.SMS
             fragmentJson.Append("\"topcolor\":\"#FF0000\",");
             fragmentJson.Append("\"data\":{");
             fragmentJson.Append("\"first\":{");
-            fragmentJson.Append("\"value\":\"" + _Des + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword1\":{");
-            fragmentJson.Append("\"value\":\"" + _YWLX + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword2\":{");
-            fragmentJson.Append("\"value\":\"" + _KH + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword3\":{");
-            fragmentJson.Append("\"value\":\"" + _YWY + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword4\":{");
-            fragmentJson.Append("\"value\":\"" + string.Format("{0}[{1}]", _PinMing, EditionNumber) + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1}]", _PinMing, EditionNumber)) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword5\":{");
-            fragmentJson.Append("\"value\":\"" + _Result + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("}");
             // The remark node is added only when the remark is non-empty, which keeps the data
@@ -273,7 +272,7 @@ namespace WELROLOR.MES.BLL.SMS
             if (_Remark != "")
             {
                 fragmentJson.Append(",\"remark\":{");
-                fragmentJson.Append("\"value\":\"" + _Remark.Replace("\r\n", "\\n") + "\",");
+                fragmentJson.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                 fragmentJson.Append("\"color\":\"#173177\"");
                 fragmentJson.Append("}");
             }

@@ -125,7 +125,7 @@ namespace WELROLOR.MES.BLL.SMS
                 return "";
             // The keys BH, XH, KH and PM hold edition, serial, customer and product. Validation
             // runs first; SerialNumber is not validated.
-            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", EditionNumber, SerialNumber, _KH, _PinMing);
+            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", ToJsonValue(EditionNumber), ToJsonValue(SerialNumber), ToJsonValue(_KH), ToJsonValue(_PinMing));
         }
 
         /// <summary>
@@ -146,8 +146,8 @@ namespace WELROLOR.MES.BLL.SMS
             msg += "\\n状    态：{6}";
 
             msg = string.Format(msg, _Des, _YWLX, _KH, _YWY, _PinMing, EditionNumber, _Result, SerialNumber);
-            // Unlike ProcessNoticeSms, a CRLF in the remark is not escaped here.
-            if (!string.IsNullOrEmpty(_Remark)) msg += "\\n" + _Remark;
+            // As in ProcessNoticeSms, a CRLF in the remark is escaped here.
+            if (!string.IsNullOrEmpty(_Remark)) msg += "\\n" + _Remark.Replace("\r\n", "\\n");
 
             return msg;
         }
@@ -181,7 +181,7 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
 
@@ -192,8 +192,8 @@ namespace WELROLOR.MES.BLL.SMS
             EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();
             EditionNumber = EditionNumber.Substring(0, EditionNumber.Length - 1);
             // The serial number is the text after the first comma. With no comma present, it is
-            // the whole bracket content.
-            SerialNumber = EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim();
+            // empty.
+            SerialNumber = EditionNumber.Contains(",") ? EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim() : "";
             EditionNumber = EditionNumber.Split(',')[0];
 
             BHKHYWY = BHKHYWY.Substring(0, BHKHYWY.Length - 1);
@@ -212,7 +212,7 @@ namespace WELROLOR.MES.BLL.SMS
             // remark unchanged.
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 this._Remark = content.Substring(1).Trim();
         }
 
@@ -229,27 +229,27 @@ namespace WELROLOR.MES.BLL.SMS
             fragmentJson.Append("\"topcolor\":\"#FF0000\",");
             fragmentJson.Append("\"data\":{");
             fragmentJson.Append("\"first\":{");
-            fragmentJson.Append("\"value\":\"" + _Des + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword1\":{");
-            fragmentJson.Append("\"value\":\"" + _YWLX + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword2\":{");
-            fragmentJson.Append("\"value\":\"" + _KH + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword3\":{");
-            fragmentJson.Append("\"value\":\"" + _YWY + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword4\":{");
-            fragmentJson.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", _PinMing, EditionNumber, SerialNumber) + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", _PinMing, EditionNumber, SerialNumber)) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("},");
             fragmentJson.Append("\"keyword5\":{");
-            fragmentJson.Append("\"value\":\"" + _Result + "\",");
+            fragmentJson.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
             fragmentJson.Append("\"color\":\"#173177\"");
             fragmentJson.Append("}");
             // The remark node is added only when the remark is non-empty. A null remark would pass
@@ -257,7 +257,7 @@ namespace WELROLOR.MES.BLL.SMS
             if (_Remark != "")
             {
                 fragmentJson.Append(",\"remark\":{");
-                fragmentJson.Append("\"value\":\"" + _Remark.Replace("\r\n", "\\n") + "\",");
+                fragmentJson.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                 fragmentJson.Append("\"color\":\"#173177\"");
                 fragmentJson.Append("}");
             }

@@ -156,13 +156,12 @@ namespace WELROLOR.MES.BLL.SMS
             if (!this.Validation())
                 return "";
 
-            // Template variables are BH, XH, KH and PM. Values are inserted without JSON escaping,
-            // so a quote in a field would break the object.
+            // Template variables are BH, XH, KH and PM. Values are JSON-escaped.
             return string.Format(@"{{""BH"":""{0}"",""XH"":""{1}"",""KH"":""{2}"",""PM"":""{3}""}}"
-                , this.EditionNumber //0
-                , this.SerialNumber //1
-                , this._KH //2
-                , this._PinMing); //3
+                , ToJsonValue(this.EditionNumber) //0
+                , ToJsonValue(this.SerialNumber) //1
+                , ToJsonValue(this._KH) //2
+                , ToJsonValue(this._PinMing)); //3
         }
 
         /// <summary>
@@ -194,7 +193,7 @@ namespace WELROLOR.MES.BLL.SMS
 
             // The remark is added only when it is non-empty, so no trailing blank line appears.
             if (!string.IsNullOrEmpty(this._Remark))
-                wxStr += @"\n" + this._Remark;
+                wxStr += @"\n" + this._Remark.Replace("\r\n", @"\n");
 
             return wxStr;
         }
@@ -237,8 +236,9 @@ namespace WELROLOR.MES.BLL.SMS
         public override void ResolveContent(string smsContent)
         {
             // Full-width ；and ：are turned into ASCII first, so "):" matches text produced by
-            // ToSmsString. Full-width brackets are converted only in the header part.
-            string content = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            // ToSmsString. Full-width brackets are converted only in the header part, but for a
+            // "）" before a colon, which is converted first so "):" also finds it.
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             // The header keeps its closing ")". Example: "A[B1,7](K;Y):D;T;R;M" gives the header
             // "A[B1,7](K;Y)" and the body "D;T;R;M".
             string temp = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
@@ -251,9 +251,8 @@ namespace WELROLOR.MES.BLL.SMS
             this._PinMing = temp.Substring(0, temp.LastIndexOf("[")).Trim();      //品名
             this.EditionNumber = temp.Substring(temp.LastIndexOf("[") + 1).Trim();         //版号
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
-            // If there is no comma, IndexOf gives -1, so SerialNumber becomes the whole edition
-            // string.
-            this.SerialNumber = this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim();         //序号
+            // If there is no comma, SerialNumber is empty.
+            this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";         //序号
             this.EditionNumber = this.EditionNumber.Split(',')[0];
 
             tmpInfo = tmpInfo.Substring(0, tmpInfo.Length - 1);
@@ -273,7 +272,7 @@ namespace WELROLOR.MES.BLL.SMS
             // semicolons.
             if (content.Contains(";"))
                 content = content.Substring(content.IndexOf(";")).Trim();
-            if (content.Length > 1)
+            if (content.StartsWith(";") && content.Length > 1)
                 _Remark = content.Substring(1).Trim();
         }
 
@@ -297,27 +296,27 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + this._Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + this._YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + this._KH + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._KH) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword3\":{");
-            sb.Append("\"value\":\"" + this._YWY + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWY) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword4\":{");
-            sb.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", this._PinMing, this.EditionNumber, this.SerialNumber) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", this._PinMing, this.EditionNumber, this.SerialNumber)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword5\":{");
-            sb.Append("\"value\":\"" + this._Result + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Result) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             // Uses != "" rather than IsNullOrEmpty, so a null remark would add the block and then
@@ -326,8 +325,8 @@ namespace WELROLOR.MES.BLL.SMS
             {
                 sb.Append(",\"remark\":{");
                 // CRLF becomes the JSON escape "\n". Other characters, such as quotes, are
-                // inserted as they are.
-                sb.Append("\"value\":\"" + this._Remark.Replace("\r\n", "\\n") + "\",");
+                // JSON-escaped too.
+                sb.Append("\"value\":\"" + ToJsonValue(this._Remark.Replace("\r\n", "\n")) + "\",");
                 sb.Append("\"color\":\"#173177\"");
                 sb.Append("}");
             }

@@ -121,7 +121,7 @@ namespace WELROLOR.MES.BLL.SMS
             if (!Validation()) return "";
             // The order number and remark share the BXDH parameter, joined by a full-width
             // semicolon.
-            return string.Format(@"{{""BXDH"":""{0}"",""BXSJ"":""{1}""}}", _cCode + "；" + _Remark, _CreateDate);
+            return string.Format(@"{{""BXDH"":""{0}"",""BXSJ"":""{1}""}}", ToJsonValue(_cCode + "；" + _Remark), ToJsonValue(_CreateDate));
         }
 
         public override string ToWXString()
@@ -183,25 +183,25 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + _Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + _cCode + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_cCode) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + _YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword3\":{");
-            sb.Append("\"value\":\"" + _CreateDate + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_CreateDate) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             // The remark is always written because Validation has already required it to be
             // non-empty.
             sb.Append("\"remark\":{");
-            sb.Append("\"value\":\"" + _Remark.Replace("\r\n", "\\n") + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             sb.Append("}");

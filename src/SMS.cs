@@ -185,6 +185,16 @@ namespace WELROLOR.MES.BLL.SMS
             ParamList.Add("p_Receiver", _Receiver);
             DB.ExecuteNonQueryByProcedure(ProcedureName, ParamList);
         }
+
+        /// <summary>
+        /// 转义为Json字符串的值（不含两侧引号），null 按空字符串
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        protected static string ToJsonValue(string value)
+        {
+            return System.Text.Json.JsonEncodedText.Encode(value ?? "", System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString();
+        }
     }
 
     /// <summary>
@@ -275,7 +285,7 @@ namespace WELROLOR.MES.BLL.SMS
             if (!this.Validation()) return "";
             // The doubled braces are format escapes, so the output is a one-key JSON object whose
             // "code" value is the parsed six characters.
-            return string.Format("{{\"code\":\"{0}\"}}", code);
+            return string.Format("{{\"code\":\"{0}\"}}", ToJsonValue(code));
         }
 
         /// <summary>
@@ -470,10 +480,9 @@ namespace WELROLOR.MES.BLL.SMS
             else
             {
                 // Doubled braces make the output a JSON object. This JSON string is what Save
-                // stores as the order message content. Values are inserted as they are, without
-                // escaping.
+                // stores as the order message content. Values are JSON-escaped.
                 string strFormat = "{{\"Pinming\":\"{0}\",\"Banhao\":\"{1}\",\"Danhao\":\"{2}\",\"Kehu\":\"{3}\",\"YWY\":\"{4}\",\"BZ\":\"{5}\"}}";
-                return string.Format(strFormat, _PinMing, this.EditionNumber, _OrderCode, _KH, _YWY, _Remark);
+                return string.Format(strFormat, ToJsonValue(_PinMing), ToJsonValue(this.EditionNumber), ToJsonValue(_OrderCode), ToJsonValue(_KH), ToJsonValue(_YWY), ToJsonValue(_Remark));
             }
         }
 
@@ -596,8 +605,8 @@ namespace WELROLOR.MES.BLL.SMS
             else
             {
                 StringBuilder builder = new StringBuilder();
-                // The JSON is hand-built. Field values are concatenated as they are, and only CRLF
-                // in the remark is rewritten as \n. The "remark" block is always present for this
+                // The JSON is hand-built. Field values are JSON-escaped, and CRLF in the remark is
+                // rewritten as \n. The "remark" block is always present for this
                 // type, even when empty.
                 builder.Append("{");
                 builder.Append("\"touser\":\"" + touser + "\",");
@@ -606,29 +615,29 @@ namespace WELROLOR.MES.BLL.SMS
                 builder.Append("\"topcolor\":\"#FF0000\",");
                 builder.Append("\"data\":{");
                 builder.Append("\"first\":{");
-                builder.Append("\"value\":\"" + _Des + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword1\":{");
-                builder.Append("\"value\":\"" + _OrderCode + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_OrderCode) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword2\":{");
-                builder.Append("\"value\":\"" + _KH + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword3\":{");
-                builder.Append("\"value\":\"" + _YWY + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword4\":{");
-                builder.Append("\"value\":\"" + string.Format("{0}[{1}]", _PinMing, this.EditionNumber) + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1}]", _PinMing, this.EditionNumber)) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"remark\":{");
                 // The remark is always written here, so the remark field must not be null or
                 // Replace throws.
-                builder.Append("\"value\":\"" + _Remark.Replace("\r\n", @"\n") + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("}");
                 builder.Append("}");
@@ -873,23 +882,23 @@ namespace WELROLOR.MES.BLL.SMS
                 builder.Append("\"topcolor\":\"#FF0000\",");
                 builder.Append("\"data\":{");
                 builder.Append("\"first\":{");
-                builder.Append("\"value\":\"" + _Des + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword1\":{");
-                builder.Append("\"value\":\"" + _YWLX + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword2\":{");
-                builder.Append("\"value\":\"" + _Creator + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Creator) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword3\":{");
-                builder.Append("\"value\":\"" + _CreateDate + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_CreateDate) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"remark\":{");
-                builder.Append("\"value\":\"" + _Remark.Replace("\r\n", @"\n") + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("}");
                 builder.Append("}");
@@ -1129,10 +1138,10 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string NormalContent = smsContent.Replace("；", ";").Replace("：", ":").Trim();
-            // The search for "):" runs before full-width parentheses are converted, so the ")"
-            // that closes the customer block must already be ASCII. Full-width brackets inside the
-            // prefix are converted afterward. Example: "品名A[B12](客户X;Y1):通过;审稿;合格;备注" gives
+            string NormalContent = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
+            // A full-width "）" before the colon is made ASCII above, so "):" also finds a
+            // customer block closed by "）". Full-width brackets inside the prefix are converted
+            // afterward. Example: "品名A[B12](客户X;Y1):通过;审稿;合格;备注" gives
             // PinMingBH "品名A[B12](客户X;Y1)".
             string PinMingBH = NormalContent.Substring(0, NormalContent.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             // The remainder is "通过;审稿;合格;备注".
@@ -1157,7 +1166,7 @@ namespace WELROLOR.MES.BLL.SMS
             this._Result = NormalContent.Split(';')[0].Trim();
             // Keeps the leading ";" so that the Substring(1) below removes it. ";备注" becomes "备注".
             if (NormalContent.Contains(";")) NormalContent = NormalContent.Substring(NormalContent.IndexOf(";")).Trim();
-            if (NormalContent.Length > 1) this._Remark = NormalContent.Substring(1).Trim();
+            if (NormalContent.StartsWith(";") && NormalContent.Length > 1) this._Remark = NormalContent.Substring(1).Trim();
         }
 
         /// <summary>
@@ -1177,27 +1186,27 @@ namespace WELROLOR.MES.BLL.SMS
                 builder.Append("\"topcolor\":\"#FF0000\",");
                 builder.Append("\"data\":{");
                 builder.Append("\"first\":{");
-                builder.Append("\"value\":\"" + _Des + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword1\":{");
-                builder.Append("\"value\":\"" + _YWLX + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword2\":{");
-                builder.Append("\"value\":\"" + _KH + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword3\":{");
-                builder.Append("\"value\":\"" + _YWY + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword4\":{");
-                builder.Append("\"value\":\"" + string.Format("{0}[{1}]", _PinMing, this.EditionNumber) + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1}]", _PinMing, this.EditionNumber)) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword5\":{");
-                builder.Append("\"value\":\"" + _Result + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("}");
                 // The remark block is optional here, unlike order and document messages. The comma
@@ -1205,7 +1214,7 @@ namespace WELROLOR.MES.BLL.SMS
                 if (_Remark != "")
                 {
                     builder.Append(",\"remark\":{");
-                    builder.Append("\"value\":\"" + _Remark.Replace("\r\n", @"\n") + "\",");
+                    builder.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                     builder.Append("\"color\":\"#173177\"");
                     builder.Append("}");
                 }
@@ -1408,9 +1417,8 @@ namespace WELROLOR.MES.BLL.SMS
                     this.EditionNumber,
                     _Result,
                     this.SerialNumber);
-                // The remark is appended as it is, so any CRLF inside it is kept as real line
-                // breaks in this text.
-                if (!string.IsNullOrEmpty(_Remark)) ret += @"\n" + _Remark;
+                // A CRLF inside the remark becomes the same literal \n escape.
+                if (!string.IsNullOrEmpty(_Remark)) ret += @"\n" + _Remark.Replace("\r\n", @"\n");
                 return ret;
             }
         }
@@ -1450,7 +1458,7 @@ namespace WELROLOR.MES.BLL.SMS
         /// <param name="smsContent"></param>
         public override void ResolveContent(string smsContent)
         {
-            string NormalContent = smsContent.Replace("；", ";").Replace("：", ":").Trim();
+            string NormalContent = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             // Same layout as the review message, but with "版号,序号" inside the square brackets.
             // Example: "品名A[B12,S3](客户X;Y1):通过;合同审批;同意;备注".
             string PinMingBH = NormalContent.Substring(0, NormalContent.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
@@ -1461,9 +1469,9 @@ namespace WELROLOR.MES.BLL.SMS
             this.EditionNumber = PinMingBH.Substring(PinMingBH.LastIndexOf("[") + 1).Trim();
             // Removes the trailing "]", so "B12,S3]" becomes "B12,S3".
             this.EditionNumber = EditionNumber.Substring(0, EditionNumber.Length - 1);
-            // The serial number is the part after the first ",", here "S3". With no comma, IndexOf
-            // is -1 and the serial becomes the whole text, the same as the edition number.
-            this.SerialNumber = EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim();
+            // The serial number is the part after the first ",", here "S3". With no comma, the
+            // serial is empty.
+            this.SerialNumber = EditionNumber.Contains(",") ? EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim() : "";
             // Done after the serial is taken, because it overwrites the source string. "B12,S3"
             // becomes "B12".
             this.EditionNumber = EditionNumber.Split(',')[0];
@@ -1477,7 +1485,7 @@ namespace WELROLOR.MES.BLL.SMS
             this._Result = NormalContent.Split(';')[0].Trim();
             // Keeps the leading ";" so that the Substring(1) below removes it from the remark.
             if (NormalContent.Contains(";")) NormalContent = NormalContent.Substring(NormalContent.IndexOf(";")).Trim();
-            if (NormalContent.Length > 1) this._Remark = NormalContent.Substring(1).Trim();
+            if (NormalContent.StartsWith(";") && NormalContent.Length > 1) this._Remark = NormalContent.Substring(1).Trim();
         }
 
         /// <summary>
@@ -1497,28 +1505,28 @@ namespace WELROLOR.MES.BLL.SMS
                 builder.Append("\"topcolor\":\"#FF0000\",");
                 builder.Append("\"data\":{");
                 builder.Append("\"first\":{");
-                builder.Append("\"value\":\"" + _Des + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword1\":{");
-                builder.Append("\"value\":\"" + _YWLX + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword2\":{");
-                builder.Append("\"value\":\"" + _KH + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword3\":{");
-                builder.Append("\"value\":\"" + _YWY + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword4\":{");
                 // The product shows as "品名[版号,序号]", matching the SMS and text forms.
-                builder.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", _PinMing, this.EditionNumber ,this.SerialNumber) + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", _PinMing, this.EditionNumber ,this.SerialNumber)) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("},");
                 builder.Append("\"keyword5\":{");
-                builder.Append("\"value\":\"" + _Result + "\",");
+                builder.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
                 builder.Append("\"color\":\"#173177\"");
                 builder.Append("}");
                 // The remark block is written only when non-empty. A null remark is not equal to
@@ -1526,7 +1534,7 @@ namespace WELROLOR.MES.BLL.SMS
                 if (_Remark != "")
                 {
                     builder.Append(",\"remark\":{");
-                    builder.Append("\"value\":\"" + _Remark.Replace("\r\n",@"\n") + "\",");
+                    builder.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n","\n")) + "\",");
                     builder.Append("\"color\":\"#173177\"");
                     builder.Append("}");
                 }

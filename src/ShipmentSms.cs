@@ -161,10 +161,10 @@ namespace WELROLOR.MES.BLL.SMS
         {
             if (!Validation()) return "";
             string s;
-            // The doubled braces produce literal JSON braces in string.Format. The values are not
-            // escaped.
+            // The doubled braces produce literal JSON braces in string.Format. The values are
+            // JSON-escaped.
             s = "{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}";
-            s = string.Format(s, this.EditionNumber, this.SerialNumber, _KH, _PinMing);
+            s = string.Format(s, ToJsonValue(this.EditionNumber), ToJsonValue(this.SerialNumber), ToJsonValue(_KH), ToJsonValue(_PinMing));
             return s;
         }
 
@@ -180,7 +180,7 @@ namespace WELROLOR.MES.BLL.SMS
             msg += "\\n状    态：{6}";
             msg = string.Format(msg, _Des, _YWLX, _KH, _YWY, _PinMing, this.EditionNumber, _Result, this.SerialNumber);
             if (!String.IsNullOrEmpty(_Remark))
-                msg += "\\n" + _Remark;
+                msg += "\\n" + _Remark.Replace("\r\n", "\\n");
             return msg;
         }
 
@@ -218,9 +218,8 @@ namespace WELROLOR.MES.BLL.SMS
             this.EditionNumber = s1.Substring(s1.LastIndexOf("[") + 1).Trim();
             // Strips the trailing "]" that was kept when the header was cut after "](".
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
-            // With no comma in the bracket, IndexOf gives -1 and the serial becomes the whole
-            // edition text.
-            this.SerialNumber = this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim();
+            // With no comma in the bracket, the serial is empty.
+            this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";
             this.EditionNumber = this.EditionNumber.Split(',')[0];
             // Removes the closing ")" so customer and sales rep split cleanly on ";".
             s2 = s2.Substring(0, s2.Length - 1);
@@ -235,7 +234,7 @@ namespace WELROLOR.MES.BLL.SMS
             // character.
             if (smsContent0.Contains(";"))
                 smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";")).Trim();
-            if (smsContent0.Length > 1)
+            if (smsContent0.StartsWith(";") && smsContent0.Length > 1)
                 _Remark = smsContent0.Substring(1).Trim();
         }
 
@@ -255,34 +254,34 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + _Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + _YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + _KH + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_KH) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword3\":{");
-            sb.Append("\"value\":\"" + _YWY + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_YWY) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword4\":{");
-            sb.Append("\"value\":\"" + string.Format("{0}[{1},{2}]", _PinMing, this.EditionNumber, this.SerialNumber) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}[{1},{2}]", _PinMing, this.EditionNumber, this.SerialNumber)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword5\":{");
-            sb.Append("\"value\":\"" + _Result + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Result) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             // A comma is written before the remark block because keyword5 closes without one.
             if (_Remark != "")
             {
                 sb.Append(",\"remark\":{");
-                sb.Append("\"value\":\"" + _Remark.Replace("\r\n", "\\n") + "\",");
+                sb.Append("\"value\":\"" + ToJsonValue(_Remark.Replace("\r\n", "\n")) + "\",");
                 sb.Append("\"color\":\"#173177\"");
                 sb.Append("}");
             }

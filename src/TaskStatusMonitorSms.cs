@@ -97,7 +97,7 @@ namespace WELROLOR.MES.BLL.SMS
         {
             if (!Validation()) return "";
             // The doubled braces and quotes in the verbatim string produce {"BH":"<edition>"}.
-            return string.Format(@"{{""BH"":""{0}""}}", _Banhao);
+            return string.Format(@"{{""BH"":""{0}""}}", ToJsonValue(_Banhao));
         }
 
         public override string ToWXString()
@@ -145,15 +145,15 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + _YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + _Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(_Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + string.Format("{0}",_Banhao) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}",_Banhao)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             sb.Append("}");

@@ -126,9 +126,9 @@ namespace WELROLOR.MES.BLL.SMS
             // Template variables are QSSJ, JZSJ and JKS. The remark goes in after only its leading
             // line breaks are trimmed.
             return string.Format(@"{{""QSSJ"":""{0}"",""JZSJ"":""{1}"",""JKS"":""{2}""}}"
-              , this._BeginDate //0
-              , this._EndDate //1
-              , this._Remark.TrimStart('\r', '\n')); //2
+              , ToJsonValue(this._BeginDate) //0
+              , ToJsonValue(this._EndDate) //1
+              , ToJsonValue(this._Remark.TrimStart('\r', '\n'))); //2
         }
 
         /// <summary>
@@ -223,20 +223,20 @@ namespace WELROLOR.MES.BLL.SMS
             sb.Append("\"topcolor\":\"#FF0000\",");
             sb.Append("\"data\":{");
             sb.Append("\"first\":{");
-            sb.Append("\"value\":\"" + this._Des + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Des) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword1\":{");
-            sb.Append("\"value\":\"" + this._YWLX + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._YWLX) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"keyword2\":{");
-            sb.Append("\"value\":\"" + string.Format("{0}至{1}", this._BeginDate, this._EndDate) + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(string.Format("{0}至{1}", this._BeginDate, this._EndDate)) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("},");
             sb.Append("\"remark\":{");
             // The remark block is always written because Validation requires the remark.
-            sb.Append("\"value\":\"" + this._Remark.TrimStart('\r', '\n').Replace("\r\n", "\\n").Trim() + "\",");
+            sb.Append("\"value\":\"" + ToJsonValue(this._Remark.TrimStart('\r', '\n').Replace("\r\n", "\n").Trim()) + "\",");
             sb.Append("\"color\":\"#173177\"");
             sb.Append("}");
             sb.Append("}");

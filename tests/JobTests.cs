@@ -37,6 +37,15 @@ namespace WELROLOR.MES.BLL.SMS.Tests
             Assert.Equal(new[] { point, content ?? Samples.Text[type], edition, serial }, row);
         }
 
+        [Fact]
+        public void Save_OrderSubmitStoresValidJsonWhenAValueHasAQuote()
+        {
+            var row = Assert.Single(Samples.SaveAndRead(Samples.Parse("OrderSubmitSms", Samples.Text["OrderSubmitSms"].Replace("客户X", "客户\"X\\"))));
+
+            using (JsonDocument document = JsonDocument.Parse(row[1]))
+                Assert.Equal("客户\"X\\", document.RootElement.GetProperty("Kehu").GetString());
+        }
+
         [Theory]
         [InlineData("OrderSubmitSms", "Description=到货|PinMing=品名A|EditionNumber=B12|OrderCode=D001|Customer=客户X|Salesperson=Y1|Remark=加急")]
         [InlineData("DocumentApprovalSms", "Description=请审批|BusinessType=单据审批|Creator=张三|CreateDate=2026-12-01|Remark=请尽快")]
@@ -59,6 +68,26 @@ namespace WELROLOR.MES.BLL.SMS.Tests
             SMS sms = Samples.Parse(type);
 
             foreach (string[] field in fields.Split('|').Select(f => f.Split('=')))
+                Assert.Equal(field[1], sms.GetType().GetProperty(field[0]).GetValue(sms));
+        }
+
+        [Theory]
+        [InlineData("ReviewSms", "Customer")]
+        [InlineData("ContractApprovalSms", "Customer")]
+        [InlineData("ProcessNoticeSms", "Customer")]
+        [InlineData("InternalReturnSms", "Customer")]
+        [InlineData("ExternalReturnSms", "Customer")]
+        [InlineData("ProductionHaltSms", "Customer")]
+        [InlineData("ProductionOrderSms", "Customer")]
+        [InlineData("MaterialIssueSms", "Customer")]
+        [InlineData("FinishedGoodsStockInSms", "Customer")]
+        [InlineData("HaltStockInSms", "CustomerName")]
+        [InlineData("ShipmentSms", "CustomerName")]
+        public void Parse_FullWidthBracketsWithoutSerialOrRemark(string type, string customer)
+        {
+            SMS sms = Samples.Parse(type, "品名A[B12]（客户X；Y1）：描述；类型；合格");
+
+            foreach (string[] field in ("EditionNumber=B12|SerialNumber=|" + customer + "=客户X|Result=合格|Remark=").Split('|').Select(f => f.Split('=')))
                 Assert.Equal(field[1], sms.GetType().GetProperty(field[0]).GetValue(sms));
         }
 
@@ -86,6 +115,39 @@ namespace WELROLOR.MES.BLL.SMS.Tests
         }
 
         [Theory]
+        [InlineData("VerificationCodeSms", "34", "\"\\")]
+        [InlineData("OrderSubmitSms", "客户X", "客户\"X\\")]
+        [InlineData("DocumentApprovalSms", "张三", "张\"三\\")]
+        [InlineData("ReviewSms", "客户X", "客户\"X\\")]
+        [InlineData("ContractApprovalSms", "客户X", "客户\"X\\")]
+        [InlineData("ProcessNoticeSms", "客户X", "客户\"X\\")]
+        [InlineData("InternalReturnSms", "客户X", "客户\"X\\")]
+        [InlineData("ExternalReturnSms", "客户X", "客户\"X\\")]
+        [InlineData("ProductionHaltSms", "客户X", "客户\"X\\")]
+        [InlineData("ProductionOrderSms", "客户X", "客户\"X\\")]
+        [InlineData("TaskStatusReminderSms", "成功10条", "成功\"10\\条")]
+        [InlineData("MaterialIssueSms", "客户X", "客户\"X\\")]
+        [InlineData("FinishedGoodsStockInSms", "客户X", "客户\"X\\")]
+        [InlineData("HaltStockInSms", "客户X", "客户\"X\\")]
+        [InlineData("ShipmentSms", "客户K", "客户\"K\\")]
+        [InlineData("TaskStatusMonitorSms", "B12", "B\"1\\2")]
+        [InlineData("RepairReportSms", "主轴异响", "主轴\"异\\响")]
+        public void Json_EscapesQuotesAndBackslashesInValues(string type, string plain, string quoted)
+        {
+            SMS sms = Samples.Parse(type, Samples.Text[type].Replace(plain, quoted));
+            string cloud = sms.ToALiYunSMSString();
+            string template = sms.ToWXTemplateJson("openid1", "template1");
+
+            if (cloud != "")
+                using (JsonDocument document = JsonDocument.Parse(cloud))
+                    Assert.Contains(document.RootElement.EnumerateObject(), p => p.Value.GetString().Contains(quoted));
+            if (template != "")
+                using (JsonDocument document = JsonDocument.Parse(template))
+                    Assert.Contains(document.RootElement.GetProperty("data").EnumerateObject(), p => p.Value.GetProperty("value").GetString().Contains(quoted));
+            Assert.NotEqual("", cloud + template);
+        }
+
+        [Theory]
         [InlineData("VerificationCodeSms", "")]
         [InlineData("OrderSubmitSms", @"到货\n单  号：D001\n客  户：客户X\n业务员：Y1\n货  品：品名A[B12]\n加急")]
         [InlineData("DocumentApprovalSms", @"请审批\n业务类型：单据审批\n发 起 人：张三\n发起时间：2026-12-01\n请尽快")]
@@ -106,6 +168,21 @@ namespace WELROLOR.MES.BLL.SMS.Tests
         public void WeChat_RendersTheText(string type, string expected)
         {
             Assert.Equal(expected, Samples.Parse(type).ToWXString());
+        }
+
+        [Theory]
+        [InlineData("ContractApprovalSms")]
+        [InlineData("InternalReturnSms")]
+        [InlineData("ExternalReturnSms")]
+        [InlineData("ProductionHaltSms")]
+        [InlineData("ProductionOrderSms")]
+        [InlineData("MaterialIssueSms")]
+        [InlineData("FinishedGoodsStockInSms")]
+        [InlineData("HaltStockInSms")]
+        [InlineData("ShipmentSms")]
+        public void WeChat_WritesRemarkLineBreaksAsEscapes(string type)
+        {
+            Assert.EndsWith(@"：合格\n第一行\n第二行", Samples.Parse(type, "品名A[B12,3](客户X;Y1)：描述;类型;合格;第一行\r\n第二行").ToWXString());
         }
 
         [Theory]

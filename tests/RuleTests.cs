@@ -12,7 +12,7 @@ namespace WELROLOR.MES.BLL.SMS.Tests
     {
         [Theory]
         [InlineData("ShipmentSms", "产品P[A1,3](客户K;业务员Y)：已发货;成品发货;完成;", "A1", "3")]
-        [InlineData("ShipmentSms", "产品P[A1](客户K;业务员Y)：已发货;成品发货;完成;", "A1", "A1")]
+        [InlineData("ShipmentSms", "产品P[A1](客户K;业务员Y)：已发货;成品发货;完成;", "A1", "")]
         [InlineData("ReviewSms", "品名A[B12](客户X;Y1)：通过;审稿;合格;", "B12", "")]
         public void Brackets_HoldTheEditionAndTheSerialAfterTheComma(string type, string text, string edition, string serial)
         {
