@@ -200,36 +200,36 @@ namespace WELROLOR.MES.BLL.SMS
         {
             // Full-width semicolons and colons are normalised first, so messages typed with either
             // width parse the same way.
-            string smsContent0 = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):");
-            smsContent0 = smsContent0.Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):");
+            content = content.Trim();
             // The header ends at the first "):" rather than at the first colon, so a colon inside
             // the description does not split the header.
-            string s1 = smsContent0.Substring(0, smsContent0.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
-            smsContent0 = smsContent0.Substring(smsContent0.IndexOf("):") + 2);
-            string s2 = s1.Substring(s1.IndexOf("](") + 2);
-            s1 = s1.Substring(0, s1.IndexOf("](") + 1);
-            _PinMing = s1.Substring(0, s1.LastIndexOf("[")).Trim();
-            this.EditionNumber = s1.Substring(s1.LastIndexOf("[") + 1).Trim();
+            string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
+            content = content.Substring(content.IndexOf("):") + 2);
+            string clientInfo = info.Substring(info.IndexOf("](") + 2);
+            info = info.Substring(0, info.IndexOf("](") + 1);
+            _PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();
+            this.EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();
             // Removes the closing "]" that was kept when the header was cut just after "](".
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
             // The serial is whatever follows the first comma. With no comma, the serial is empty.
             this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";
             this.EditionNumber = this.EditionNumber.Split(',')[0];
             // Drops the closing ")" before splitting customer from sales rep on ";".
-            s2 = s2.Substring(0, s2.Length - 1);
-            this._KH = s2.Split(';')[0].Trim();
-            this._YWY = s2.Split(';')[1].Trim();
-            this._Des = smsContent0.Split(';')[0].Trim();
-            smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";") + 1);
-            this._YWLX = smsContent0.Split(';')[0].Trim();
-            smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";") + 1);
-            this._Result = smsContent0.Split(';')[0].Trim();
+            clientInfo = clientInfo.Substring(0, clientInfo.Length - 1);
+            this._KH = clientInfo.Split(';')[0].Trim();
+            this._YWY = clientInfo.Split(';')[1].Trim();
+            this._Des = content.Split(';')[0].Trim();
+            content = content.Substring(content.IndexOf(";") + 1);
+            this._YWLX = content.Split(';')[0].Trim();
+            content = content.Substring(content.IndexOf(";") + 1);
+            this._Result = content.Split(';')[0].Trim();
             // The text after the result still begins with ";", so that separator is skipped when
             // the remark is taken.
-            if (smsContent0.Contains(";"))
-                smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";")).Trim();
-            if (smsContent0.StartsWith(";") && smsContent0.Length > 1)
-                _Remark = smsContent0.Substring(1).Trim();
+            if (content.Contains(";"))
+                content = content.Substring(content.IndexOf(";")).Trim();
+            if (content.StartsWith(";") && content.Length > 1)
+                _Remark = content.Substring(1).Trim();
         }
 
         /// <summary>

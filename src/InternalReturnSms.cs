@@ -186,7 +186,7 @@ namespace WELROLOR.MES.BLL.SMS
             string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
 
-            string BHKHYWY = info.Substring(info.IndexOf("](") + 2);
+            string clientInfo = info.Substring(info.IndexOf("](") + 2);
             info = info.Substring(0, info.IndexOf("](") + 1);
 
             _PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();
@@ -197,10 +197,10 @@ namespace WELROLOR.MES.BLL.SMS
             SerialNumber = EditionNumber.Contains(",") ? EditionNumber.Substring(EditionNumber.IndexOf(",") + 1).Trim() : "";
             EditionNumber = EditionNumber.Split(',')[0];
 
-            BHKHYWY = BHKHYWY.Substring(0, BHKHYWY.Length - 1);
+            clientInfo = clientInfo.Substring(0, clientInfo.Length - 1);
 
-            this._KH = BHKHYWY.Split(';')[0].Trim();
-            this._YWY = BHKHYWY.Split(';')[1].Trim();
+            this._KH = clientInfo.Split(';')[0].Trim();
+            this._YWY = clientInfo.Split(';')[1].Trim();
 
             this._Des = content.Split(';')[0].Trim();
             content = content.Substring(content.IndexOf(";") + 1);

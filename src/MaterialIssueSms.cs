@@ -216,23 +216,23 @@ namespace WELROLOR.MES.BLL.SMS
             string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             // The header keeps its closing ")". Example: "A[B1](K;Y):D;T;R" gives the header
             // "A[B1](K;Y)" and the body "D;T;R".
-            string temp = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
+            string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
 
-            string tmpInfo = temp.Substring(temp.IndexOf("](") + 2);       //客户;业务员
-            temp = temp.Substring(0, temp.IndexOf("](") + 1);
+            string clientInfo = info.Substring(info.IndexOf("](") + 2);       //客户;业务员
+            info = info.Substring(0, info.IndexOf("](") + 1);
             // LastIndexOf lets the product name contain "[". From "A[B1]" the name is "A" and the
             // edition is "B1]", with the "]" removed next.
-            this._PinMing = temp.Substring(0, temp.LastIndexOf("[")).Trim();      //品名
-            this.EditionNumber = temp.Substring(temp.LastIndexOf("[") + 1).Trim();         //版号
+            this._PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();      //品名
+            this.EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();         //版号
             // The edition is kept whole, commas included. SerialNumber is not parsed for this
             // event.
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
 
-            tmpInfo = tmpInfo.Substring(0, tmpInfo.Length - 1);
-            this._KH = tmpInfo.Split(';')[0].Trim();
+            clientInfo = clientInfo.Substring(0, clientInfo.Length - 1);
+            this._KH = clientInfo.Split(';')[0].Trim();
             // Throws IndexOutOfRangeException if the customer part has no ';'.
-            this._YWY = tmpInfo.Split(';')[1].Trim();
+            this._YWY = clientInfo.Split(';')[1].Trim();
             this._Des = content.Split(';')[0].Trim();
 
             content = content.Substring(content.IndexOf(";") + 1);

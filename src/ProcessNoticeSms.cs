@@ -196,7 +196,7 @@ namespace WELROLOR.MES.BLL.SMS
              
             // The customer and salesman part is taken after the first "](", so a product name
             // containing "](" would split in the wrong place.
-            string BHKHYWY = info.Substring(info.IndexOf("](") + 2);
+            string clientInfo = info.Substring(info.IndexOf("](") + 2);
             info = info.Substring(0, info.IndexOf("](") + 1);
 
             // LastIndexOf("[") lets a product name contain "[" itself. The trailing "]" is then
@@ -205,12 +205,12 @@ namespace WELROLOR.MES.BLL.SMS
             EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();
             EditionNumber = EditionNumber.Substring(0, EditionNumber.Length - 1);
              
-            BHKHYWY = BHKHYWY.Substring(0, BHKHYWY.Length - 1);
+            clientInfo = clientInfo.Substring(0, clientInfo.Length - 1);
 
-            this._KH = BHKHYWY.Split(';')[0].Trim();
+            this._KH = clientInfo.Split(';')[0].Trim();
             // This needs at least one ';' between customer and salesman, or it throws
             // IndexOutOfRangeException.
-            this._YWY = BHKHYWY.Split(';')[1].Trim();
+            this._YWY = clientInfo.Split(';')[1].Trim();
 
             this._Des = content.Split(';')[0].Trim();
             // If no ';' is left, IndexOf returns -1 and +1 keeps the whole string, so a short

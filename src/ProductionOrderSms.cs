@@ -241,24 +241,24 @@ namespace WELROLOR.MES.BLL.SMS
             string content = smsContent.Replace("；", ";").Replace("：", ":").Replace("）:", "):").Trim();
             // The header keeps its closing ")". Example: "A[B1,7](K;Y):D;T;R;M" gives the header
             // "A[B1,7](K;Y)" and the body "D;T;R;M".
-            string temp = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
+            string info = content.Substring(0, content.IndexOf("):") + 1).Replace("（", "(").Replace("）", ")");
             content = content.Substring(content.IndexOf("):") + 2);
 
-            string tmpInfo = temp.Substring(temp.IndexOf("](") + 2);       //客户;业务员
-            temp = temp.Substring(0, temp.IndexOf("](") + 1);
+            string clientInfo = info.Substring(info.IndexOf("](") + 2);       //客户;业务员
+            info = info.Substring(0, info.IndexOf("](") + 1);
             // LastIndexOf lets a product name contain "[" itself. Example: from "A[B1,7]" the name
             // is "A" and the edition is "B1,7]", with the "]" cut off on the next line.
-            this._PinMing = temp.Substring(0, temp.LastIndexOf("[")).Trim();      //品名
-            this.EditionNumber = temp.Substring(temp.LastIndexOf("[") + 1).Trim();         //版号
+            this._PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();      //品名
+            this.EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();         //版号
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
             // If there is no comma, SerialNumber is empty.
             this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";         //序号
             this.EditionNumber = this.EditionNumber.Split(',')[0];
 
-            tmpInfo = tmpInfo.Substring(0, tmpInfo.Length - 1);
-            this._KH = tmpInfo.Split(';')[0].Trim();
+            clientInfo = clientInfo.Substring(0, clientInfo.Length - 1);
+            this._KH = clientInfo.Split(';')[0].Trim();
             // If the customer part has no ';', index [1] throws IndexOutOfRangeException.
-            this._YWY = tmpInfo.Split(';')[1].Trim();
+            this._YWY = clientInfo.Split(';')[1].Trim();
             this._Des = content.Split(';')[0].Trim();
 
             content = content.Substring(content.IndexOf(";") + 1);

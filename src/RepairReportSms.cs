@@ -160,15 +160,15 @@ namespace WELROLOR.MES.BLL.SMS
         /// </summary>
         public override void ResolveContent(string smsContent)
         {
-            string smsContent0 = smsContent.Replace("；", ";").Replace("：", ":");
-            smsContent0 = smsContent0.Trim();
-            this._YWLX = smsContent0.Split(';')[0];
-            this._Des = smsContent0.Split(';')[1];
+            string content = smsContent.Replace("；", ";").Replace("：", ":");
+            content = content.Trim();
+            this._YWLX = content.Split(';')[0];
+            this._Des = content.Split(';')[1];
             // Takes the text after the first colon in segment 2. Full-width colons were normalised
             // beforehand, so either width works.
-            this._cCode = smsContent0.Split(';')[2].Substring(smsContent0.Split(';')[2].IndexOf(':') + 1);
-            this._Remark = smsContent0.Split(';')[3];
-            this._CreateDate = smsContent0.Split(';')[4].Substring(smsContent0.Split(';')[4].IndexOf(':') + 1);
+            this._cCode = content.Split(';')[2].Substring(content.Split(';')[2].IndexOf(':') + 1);
+            this._Remark = content.Split(';')[3];
+            this._CreateDate = content.Split(';')[4].Substring(content.Split(';')[4].IndexOf(':') + 1);
         }
 
         public override string ToWXTemplateJson(string touser, string templateid)

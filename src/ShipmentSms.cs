@@ -206,36 +206,36 @@ namespace WELROLOR.MES.BLL.SMS
         /// </summary>
         public override void ResolveContent(string smsContent)
         {
-            string smsContent0 = smsContent.Replace("；", ";").Replace("：", ":");
-            smsContent0 = smsContent0.Trim();
+            string content = smsContent.Replace("；", ";").Replace("：", ":");
+            content = content.Trim();
             // The header ends at the first colon of any width, so a product name containing a
             // colon would cut the header short.
-            string s1 = smsContent0.Split(':')[0].Replace("（", "(").Replace("）", ")");
-            smsContent0 = smsContent0.Substring(smsContent0.IndexOf(":") + 1);
-            string s2 = s1.Substring(s1.IndexOf("](") + 2);
-            s1 = s1.Substring(0, s1.IndexOf("](") + 1);
-            _PinMing = s1.Substring(0, s1.LastIndexOf("[")).Trim();
-            this.EditionNumber = s1.Substring(s1.LastIndexOf("[") + 1).Trim();
+            string info = content.Split(':')[0].Replace("（", "(").Replace("）", ")");
+            content = content.Substring(content.IndexOf(":") + 1);
+            string clientInfo = info.Substring(info.IndexOf("](") + 2);
+            info = info.Substring(0, info.IndexOf("](") + 1);
+            _PinMing = info.Substring(0, info.LastIndexOf("[")).Trim();
+            this.EditionNumber = info.Substring(info.LastIndexOf("[") + 1).Trim();
             // Strips the trailing "]" that was kept when the header was cut after "](".
             this.EditionNumber = this.EditionNumber.Substring(0, this.EditionNumber.Length - 1);
             // With no comma in the bracket, the serial is empty.
             this.SerialNumber = this.EditionNumber.Contains(",") ? this.EditionNumber.Substring(this.EditionNumber.IndexOf(",") + 1).Trim() : "";
             this.EditionNumber = this.EditionNumber.Split(',')[0];
             // Removes the closing ")" so customer and sales rep split cleanly on ";".
-            s2 = s2.Substring(0, s2.Length - 1);
-            this._KH = s2.Split(';')[0].Trim();
-            this._YWY = s2.Split(';')[1].Trim();
-            this._Des = smsContent0.Split(';')[0].Trim();
-            smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";") + 1);
-            this._YWLX = smsContent0.Split(';')[0].Trim();
-            smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";") + 1);
-            this._Result = smsContent0.Split(';')[0].Trim();
+            clientInfo = clientInfo.Substring(0, clientInfo.Length - 1);
+            this._KH = clientInfo.Split(';')[0].Trim();
+            this._YWY = clientInfo.Split(';')[1].Trim();
+            this._Des = content.Split(';')[0].Trim();
+            content = content.Substring(content.IndexOf(";") + 1);
+            this._YWLX = content.Split(';')[0].Trim();
+            content = content.Substring(content.IndexOf(";") + 1);
+            this._Result = content.Split(';')[0].Trim();
             // The remainder still starts with ";", which is why the remark is read from the second
             // character.
-            if (smsContent0.Contains(";"))
-                smsContent0 = smsContent0.Substring(smsContent0.IndexOf(";")).Trim();
-            if (smsContent0.StartsWith(";") && smsContent0.Length > 1)
-                _Remark = smsContent0.Substring(1).Trim();
+            if (content.Contains(";"))
+                content = content.Substring(content.IndexOf(";")).Trim();
+            if (content.StartsWith(";") && content.Length > 1)
+                _Remark = content.Substring(1).Trim();
         }
 
         /// <summary>

@@ -127,10 +127,10 @@ namespace WELROLOR.MES.BLL.SMS
         {
             // Example: "T：D：B" gives description D and edition B. The business type keeps its
             // current value, and a colon inside the description would shift the edition.
-            string smsContent0 = smsContent.Replace("：", ":").Trim();
-            string[] smsContent1 = smsContent0.Split(':');
-            _Des=smsContent1[1];
-            _Banhao=smsContent1[2];
+            string content = smsContent.Replace("：", ":").Trim();
+            string[] segments = content.Split(':');
+            _Des=segments[1];
+            _Banhao=segments[2];
         }
 
         public override string ToWXTemplateJson(string touser, string templateid)
