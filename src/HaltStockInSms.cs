@@ -142,10 +142,9 @@ namespace WELROLOR.MES.BLL.SMS
         protected override string ToSmsString()
         {
             if (!Validation()) return "";
-            string msg;
             // ResolveContent parses this layout back. Changing a separator or the field order here
             // needs the same change there.
-            msg = "{0}[{1},{8}]({2};{3})：{4};{5};{6};{7}";
+            string msg = "{0}[{1},{8}]({2};{3})：{4};{5};{6};{7}";
             /*
              品名[版号,序号] （客户；业务员）：描述；业务类型；状态；备注
              */
@@ -161,8 +160,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToWXString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\\n业务类型：{1}";
             msg += "\\n客    户：{2}";
             msg += "\\n业 务 员：{3}";
@@ -179,8 +177,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToEmailString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\r\n业务类型：{1}";
             msg += "\r\n客    户：{2}";
             msg += "\r\n业 务 员：{3}";

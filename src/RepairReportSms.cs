@@ -108,10 +108,9 @@ namespace WELROLOR.MES.BLL.SMS
         protected override string ToSmsString()
         {
             if (!Validation()) return "";
-            string msg;
             // The placeholders run type;description;order no.;remark;time. The repair order number
             // goes third, with its label, even though it is argument {4}.
-            msg = "{0};{1};报修单号:{4};{2};报修时间:{3}";
+            string msg = "{0};{1};报修单号:{4};{2};报修时间:{3}";
             msg = string.Format(msg, _YWLX, _Des, _Remark, _CreateDate, _cCode);
             return msg;
         }
@@ -127,8 +126,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToWXString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\\n报修单号：{1}";
             msg += "\\n报修类型：{2}";
             msg += "\\n报修日期：{3}";
@@ -143,8 +141,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToEmailString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\r\n报修单号：{1}";
             msg += "\r\n报修类型：{2}";
             msg += "\r\n报修日期：{3}";

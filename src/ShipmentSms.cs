@@ -143,9 +143,8 @@ namespace WELROLOR.MES.BLL.SMS
         protected override string ToSmsString()
         {
             if (!Validation()) return "";
-            string msg;
             // This layout must stay in step with ResolveContent below.
-            msg = "{0}[{1},{8}]({2};{3})：{4};{5};{6};{7}";
+            string msg = "{0}[{1},{8}]({2};{3})：{4};{5};{6};{7}";
             /*
              品名[版号,序号] （客户；业务员）：描述；业务类型；状态；备注
              */
@@ -160,19 +159,15 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToALiYunSMSString()
         {
             if (!Validation()) return "";
-            string s;
             // The doubled braces produce literal JSON braces in string.Format. The values are
             // JSON-escaped.
-            s = "{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}";
-            s = string.Format(s, ToJsonValue(this.EditionNumber), ToJsonValue(this.SerialNumber), ToJsonValue(_KH), ToJsonValue(_PinMing));
-            return s;
+            return string.Format("{{\"BH\":\"{0}\",\"XH\":\"{1}\",\"KH\":\"{2}\",\"PM\":\"{3}\"}}", ToJsonValue(this.EditionNumber), ToJsonValue(this.SerialNumber), ToJsonValue(_KH), ToJsonValue(_PinMing));
         }
 
         public override string ToWXString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\\n业务类型：{1}";
             msg += "\\n客    户：{2}";
             msg += "\\n业 务 员：{3}";
@@ -187,8 +182,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToEmailString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\r\n业务类型：{1}";
             msg += "\r\n客    户：{2}";
             msg += "\r\n业 务 员：{3}";

@@ -103,8 +103,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToWXString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             // Uses a real newline, unlike the "\\n" escape used by the other points.
             msg += "\n监控类型：{1}";
             msg += "\n版号：{2}";
@@ -115,8 +114,7 @@ namespace WELROLOR.MES.BLL.SMS
         public override string ToEmailString()
         {
             if (!Validation()) return "";
-            string msg;
-            msg = "{0}";
+            string msg = "{0}";
             msg += "\r\n监控类型：{1}";
             msg += "\r\n版号：{2}";
             msg = string.Format(msg, _YWLX, _Des, _Banhao);
