@@ -7,9 +7,9 @@ using WELROLOR.MES.BLL.SMS;
 namespace WELROLOR.MES.BLL.SMS.Tests
 {
     /// <summary>
-    /// One test for each job of the library, over every message type
+    /// One test for each thing a message does (save, parse, the four renders, validation), over every message type
     /// </summary>
-    public class JobTests
+    public class MessageTests
     {
         [Theory]
         [InlineData("VerificationCodeSms", "0000", "", "", "")]
